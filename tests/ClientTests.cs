@@ -45,7 +45,7 @@ public class ClientTests(StandIn standIn) : IClassFixture<StandIn>
     private IWorkflowController Workflows => clients.GetRequiredService<IWorkflowController>();
 
     [Fact]
-    public async Task J1_RegisteredClientsReachTheServerAndWriteEnumsAsNames()
+    public async Task RegisteredClientsReachTheServerAndWriteEnumsAsNames()
     {
         var (template, first, second) = await TwoLinkedSteps();
 
@@ -55,7 +55,7 @@ public class ClientTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
-    public async Task J2_EachCreatePublishesANewVersionThatCanBeUpdatedAndRead()
+    public async Task EachTemplateCreatePublishesANewVersionThatCanBeUpdatedAndRead()
     {
         var code = Guid.NewGuid().ToString("N");
         await Templates.Create(new CreateWorkflowTemplateDto("Leave", code, "HR", null), None);
@@ -71,7 +71,7 @@ public class ClientTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
-    public async Task J3_StepsLinkToTheirPreviousStepsAndCanBeUpdatedAndDeleted()
+    public async Task StepsLinkToTheirPreviousStepsAndCanBeUpdatedAndDeleted()
     {
         var (template, first, second) = await TwoLinkedSteps();
 
@@ -90,7 +90,7 @@ public class ClientTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
-    public async Task J4_WorkflowsStartAtTheNamedStepOrAtThePublishedTemplatesFirstStep()
+    public async Task WorkflowsStartAtTheNamedStepOrAtThePublishedTemplatesFirstStep()
     {
         var (template, _, _) = await TwoLinkedSteps();
 
@@ -103,7 +103,7 @@ public class ClientTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
-    public async Task J5_AWorkflowAdvancesToOneOfItsAvailableSteps()
+    public async Task AWorkflowAdvancesToOneOfItsAvailableSteps()
     {
         var (template, _, second) = await TwoLinkedSteps();
         var workflow = await Workflows.CreateActualTask(Actual(template, Guid.NewGuid()), None);
@@ -119,7 +119,7 @@ public class ClientTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
-    public async Task J6_AWorkflowsDataCanBeEditedAndReadBack()
+    public async Task AWorkflowsDataCanBeEditedAndReadBack()
     {
         var (template, _, _) = await TwoLinkedSteps();
         var started = await Workflows.CreateActualTask(Actual(template, Guid.NewGuid()), None);
@@ -135,7 +135,7 @@ public class ClientTests(StandIn standIn) : IClassFixture<StandIn>
     }
 
     [Fact]
-    public async Task J7_TheCurrentUsersWorkflowsComeBackPageByPage()
+    public async Task TheCurrentUsersWorkflowsComeBackPageByPage()
     {
         var user = Guid.NewGuid();
         var (template, _, _) = await TwoLinkedSteps();
