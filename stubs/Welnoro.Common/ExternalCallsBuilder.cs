@@ -70,9 +70,8 @@ public class ExternalCallsBuilder(IServiceCollection services)
             options.Converters.Add(converter);
         }
 
-        var address = baseAddress;
         return services
             .AddRefitClient(clientType!, _ => new RefitSettings(new SystemTextJsonContentSerializer(options)))
-            .ConfigureHttpClient((provider, client) => client.BaseAddress = new Uri(address(provider)));
+            .ConfigureHttpClient((provider, client) => client.BaseAddress = new Uri(baseAddress(provider)));
     }
 }
